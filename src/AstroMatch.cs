@@ -249,9 +249,7 @@ namespace AstroMatchLite
 
             graphics.PreferredBackBufferWidth = BufferWidth;
             graphics.PreferredBackBufferHeight = BufferHeight;
-            graphics.GraphicsDevice.PresentationParameters.MultiSampleQuality = 0;
             // These presentation values are set before ApplyChanges so the reset picks them up.
-            graphics.GraphicsDevice.PresentationParameters.MultiSampleType = MultiSampleType.FourSamples;
             graphics.PreferMultiSampling = true;
             graphics.SynchronizeWithVerticalRetrace = true;
 

@@ -32,7 +32,7 @@ namespace AstroMatchLite
         /// </summary>
         public static void LoadContent()
         {
-            // Nine fonts are appended with no clearing, so a second call to LoadContent doubles
+            // Ten fonts are appended with no clearing, so a second call to LoadContent doubles
             // the list while the low indexes keep pointing at the first copies.
             fonts.Add(AstroMatchLite.Content.Load<SpriteFont>("Fonts/HoboStd20"));
             fonts.Add(AstroMatchLite.Content.Load<SpriteFont>("Fonts/HoboStd24"));
@@ -43,6 +43,7 @@ namespace AstroMatchLite
             fonts.Add(AstroMatchLite.Content.Load<SpriteFont>("Fonts/CourierPS"));
             fonts.Add(AstroMatchLite.Content.Load<SpriteFont>("Fonts/Forte24"));
             fonts.Add(AstroMatchLite.Content.Load<SpriteFont>("Fonts/Forte17"));
+            fonts.Add(AstroMatchLite.Content.Load<SpriteFont>("Fonts/Alternate-Gothic-No3-80"));
         }
 
         #endregion //Inizializzazione

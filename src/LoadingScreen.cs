@@ -33,18 +33,18 @@ namespace AstroMatchLite
         /// </summary>
         public static void Load(bool loadingIsSlow, PlayerIndex? controllingPlayer, params Screen[] screensToLoad)
         {
-            foreach (Screen screen in TheScreenManager.GetScreens())
+            foreach (Screen screen in AstroMatchLite.TheScreenManager.GetScreens())
             {
                 screen.ExitScreen();
             }
 
             LoadingScreen loadingScreen = new LoadingScreen(loadingIsSlow, screensToLoad);
-            TheScreenManager.AddScreen(loadingScreen, controllingPlayer);
+            AstroMatchLite.TheScreenManager.AddScreen(loadingScreen, controllingPlayer);
         }
 
         public override void LoadContent()
         {
-           aspetta = Content.Load<Texture2D>("Textures/" + Parametri.SuffFullscreen + "Loading" + Lingua);
+           aspetta = AstroMatchLite.Content.Load<Texture2D>("Textures/" + AstroMatchLite.p43 + "Loading" + AstroMatchLite.Lingua);
 
             base.LoadContent();
         }
@@ -67,20 +67,20 @@ namespace AstroMatchLite
             // screen alone.
             if (otherScreensAreGone)
             {
-                TheScreenManager.RemoveScreen(this);
+                AstroMatchLite.TheScreenManager.RemoveScreen(this);
 
                 foreach (Screen screen in screensToLoad)
                 {
                     // Null entries in the list are skipped.
                     if (screen != null)
                     {
-                        TheScreenManager.AddScreen(screen, ControllingPlayer);
+                        AstroMatchLite.TheScreenManager.AddScreen(screen, ControllingPlayer);
                     }
                 }
 
                 // Keeps the time spent loading from counting as a single long frame for the new
                 // screens.
-                TheScreenManager.Game.ResetElapsedTime();
+                AstroMatchLite.TheScreenManager.Game.ResetElapsedTime();
             }
         }
 
@@ -88,7 +88,7 @@ namespace AstroMatchLite
         {
             // Requiring the active state means the check waits for this screen's own transition to
             // finish.
-            if ((ScreenState == ScreenState.Active) && (TheScreenManager.GetScreens().Length == 1))
+            if ((ScreenState == ScreenState.Active) && (AstroMatchLite.TheScreenManager.GetScreens().Length == 1))
             {
                 otherScreensAreGone = true;
             }
@@ -99,11 +99,11 @@ namespace AstroMatchLite
             {
                 string loading = Strings.Loading;
 
-                Color color = new Color(255, 255, 255, TransitionAlpha);
+                Color color = new Color((byte)255, (byte)255, (byte)255, TransitionAlpha);
 
-                RelativeSpriteBatch.Begin();
-                RelativeSpriteBatch.Draw(aspetta, Vector2.Zero, color);
-                RelativeSpriteBatch.End();
+                AstroMatchLite.RelativeSpriteBatch.Begin();
+                AstroMatchLite.RelativeSpriteBatch.Draw(aspetta, Vector2.Zero, color);
+                AstroMatchLite.RelativeSpriteBatch.End();
             }
         }
     }

@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Net;
-using Microsoft.Xna.Framework.Storage;
 
 namespace AstroMatchLite
 {
@@ -729,17 +728,17 @@ namespace AstroMatchLite
             animation = Animation.Arrivo;
             conta = time.TotalGameTime.TotalSeconds;
         }
-        public void Flash(GameTime time, Boolean go, Boolean forza)
+        public void Flash(GameTime time, Boolean selected, Boolean clear)
         {
             if (time != null)
             {
                 FlashRichiesto = false;
                 StopFlashRichiesto = false;
-                if (go)
+                if (selected)
                 {
-                    // forza only skips the None check. Breaking, Gone, Muove and Cade are never
+                    // clear only skips the None check. Breaking, Gone, Muove and Cade are never
                     // interrupted, and the request is stored instead.
-                    if (animation == Animation.None || forza)
+                    if (animation == Animation.None || clear)
                     {
                         if (animation != Animation.Breaking && animation != Animation.Muove && animation != Animation.Gone && animation != Animation.Cade)
                         {
@@ -758,7 +757,7 @@ namespace AstroMatchLite
                 }
                 else
                 {
-                    if (animation == Animation.None || forza)
+                    if (animation == Animation.None || clear)
                     {
                         if (animation != Animation.Gone && animation != Animation.Breaking && animation != Animation.Muove && animation != Animation.Cade)
                         {
@@ -772,9 +771,9 @@ namespace AstroMatchLite
             }
         }
 
-        public void Flash(GameTime time, Boolean go)
+        public void Flash(GameTime time, Boolean selected)
         {
-            Flash(time, go, false);
+            Flash(time, selected, false);
         }
         /// <summary>
         /// Per sapere o cambiare lo stato del pezzo

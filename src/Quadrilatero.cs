@@ -104,7 +104,7 @@ namespace AstroMatchLite
         void DrawLine(int Top, int Left, int Lenght, int Thickness, Color LineColor)
         {
             Rectangle Line = new Rectangle(Left, Top, Lenght, Thickness);
-            AstroMatchLite.RelativeSpriteBatch.Draw(pixel, Line, LineColor, SpriteBlendMode.AlphaBlend);
+            AstroMatchLite.RelativeSpriteBatch.Draw(pixel, Line, LineColor, BlendState.NonPremultiplied);
         }
 
         /// <summary>

@@ -25,28 +25,28 @@ namespace AstroMatchLite
         }
         #region Overload
 
-        public new void Begin(SpriteBlendMode modo, SpriteSortMode sort, SaveStateMode salva)
+        public void Begin(BlendState modo, SpriteSortMode sort)
         {
             active = true;
-            base.Begin(modo, sort, salva);
+            base.Begin(sort, modo);
         }
 
-        public new void Begin(SpriteBlendMode blendMode, SpriteSortMode sortMode, SaveStateMode stateMode, Matrix transformMatrix)
+        public void Begin(BlendState blendMode, SpriteSortMode sortMode, Matrix transformMatrix)
         {
             active = true;
-            base.Begin(blendMode, sortMode, stateMode, transformMatrix);
+            base.Begin(sortMode, blendMode, null, null, null, null, transformMatrix);
         }
 
-        public new void Begin(SpriteBlendMode modo)
+        public void Begin(BlendState modo)
         {
             active = true;
-            base.Begin(modo);
+            base.Begin(SpriteSortMode.Deferred, modo);
         }
 
         public new void Begin()
         {
             active = true;
-            base.Begin();
+            base.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
         }
 
         public new void End()
@@ -80,7 +80,7 @@ namespace AstroMatchLite
             base.Draw(texture, position, source, color, rotation, origin, scale, effect, layerDept);
         }
         #endregion //Overload
-        internal void Draw(Texture2D texture, Rectangle rect, float rotation, Color color, SpriteBlendMode blend)
+        internal void Draw(Texture2D texture, Rectangle rect, float rotation, Color color, BlendState blend)
         {
             // Moves the rectangle to its centre, because the origin below is the centre and
             // rotation must spin the sprite in place.
@@ -90,21 +90,21 @@ namespace AstroMatchLite
             // Begin, which loses any blend, sort or matrix it had.
             if (active)
                 base.End();
-            base.Begin(blend, SpriteSortMode.Deferred, SaveStateMode.None);
+            base.Begin(SpriteSortMode.Deferred, blend);
             base.Draw(texture, rect, null, color, rotation, new Vector2(rect.Width / 2, rect.Height / 2), SpriteEffects.None, 0);
             base.End();
             if (active)
-                base.Begin();
+                base.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
         }
-        public void Draw(Texture2D texture, Rectangle rect, Color color, SpriteBlendMode blend)
+        public void Draw(Texture2D texture, Rectangle rect, Color color, BlendState blend)
         {
             if (active)
                 base.End();
-            base.Begin(blend, SpriteSortMode.Deferred, SaveStateMode.SaveState);
+            base.Begin(SpriteSortMode.Deferred, blend);
             base.Draw(texture, rect, color);
             base.End();
             if (active)
-                base.Begin();
+                base.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
         }
         public void Draw(Texture2D texture, Vector2 position)
         {

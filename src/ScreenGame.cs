@@ -1068,7 +1068,7 @@ namespace AstroMatchLite
             {
                 // Rotation grows with elapsed ms × CameraZoomSpeed in radians, so the spin does
                 // not depend on frame rate.
-                this.rotazionePianeta += (float)gameTime.ElapsedGameTime.TotalMilliseconds * MathHelper.ToRadians(this.CameraZoomSpeed);
+                this.rotazionePianeta += (float)gameTime.ElapsedGameTime.TotalMilliseconds * MathHelper.ToRadians(CameraZoomSpeed);
                 if (this.beginTime == 0.0)
                 {
                     this.beginTime = gameTime.TotalGameTime.TotalSeconds;
@@ -1448,27 +1448,19 @@ namespace AstroMatchLite
             }
             // Sprite drawing changes render states, so they are set again before each 3D and 2D
             // pass.
-            AstroMatchLite.GraphicsDevice.RenderState.DepthBufferEnable = true;
-            AstroMatchLite.GraphicsDevice.RenderState.AlphaBlendEnable = true;
-            AstroMatchLite.GraphicsDevice.RenderState.AlphaTestEnable = true;
-            AstroMatchLite.GraphicsDevice.RenderState.SourceBlend = Blend.SourceAlpha;
-            AstroMatchLite.GraphicsDevice.RenderState.DestinationBlend = Blend.InverseSourceAlpha;
-            AstroMatchLite.GraphicsDevice.SamplerStates[0].AddressU = TextureAddressMode.Wrap;
-            AstroMatchLite.GraphicsDevice.SamplerStates[0].AddressV = TextureAddressMode.Wrap;
+            AstroMatchLite.GraphicsDevice.DepthStencilState = DepthStencilState.Default;
+            AstroMatchLite.GraphicsDevice.BlendState = BlendState.NonPremultiplied;
+            AstroMatchLite.GraphicsDevice.SamplerStates[0] = SamplerState.LinearWrap;
             AstroMatchLite.GraphicsDevice.Clear(Color.Black);
-            AstroMatchLite.RelativeSpriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None);
+            AstroMatchLite.RelativeSpriteBatch.Begin(BlendState.NonPremultiplied, SpriteSortMode.Deferred);
             AstroMatchLite.RelativeSpriteBatch.Draw(this.BackgroundTexture, Vector2.Zero, null, Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 0f);
             AstroMatchLite.RelativeSpriteBatch.End();
-            AstroMatchLite.GraphicsDevice.RenderState.DepthBufferEnable = true;
-            AstroMatchLite.GraphicsDevice.RenderState.AlphaBlendEnable = true;
-            AstroMatchLite.GraphicsDevice.RenderState.AlphaTestEnable = true;
-            AstroMatchLite.GraphicsDevice.RenderState.SourceBlend = Blend.SourceAlpha;
-            AstroMatchLite.GraphicsDevice.RenderState.DestinationBlend = Blend.InverseSourceAlpha;
-            AstroMatchLite.GraphicsDevice.SamplerStates[0].AddressU = TextureAddressMode.Wrap;
-            AstroMatchLite.GraphicsDevice.SamplerStates[0].AddressV = TextureAddressMode.Wrap;
+            AstroMatchLite.GraphicsDevice.DepthStencilState = DepthStencilState.Default;
+            AstroMatchLite.GraphicsDevice.BlendState = BlendState.NonPremultiplied;
+            AstroMatchLite.GraphicsDevice.SamplerStates[0] = SamplerState.LinearWrap;
             this.Draw3D(gameTime);
-            AstroMatchLite.RelativeSpriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None);
-            AstroMatchLite.RelativeSpriteBatch.Draw(this.BackgroundTextureAL2, Vector2.Zero, null, Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, this.CameraRotateSpeed);
+            AstroMatchLite.RelativeSpriteBatch.Begin(BlendState.NonPremultiplied, SpriteSortMode.Deferred);
+            AstroMatchLite.RelativeSpriteBatch.Draw(this.BackgroundTextureAL2, Vector2.Zero, null, Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, CameraRotateSpeed);
             this.DrawTempo();
             this.DrawBonusIcons();
             int totale = PuntiSchermo + AstroMatchLite.Punteggio;
@@ -1494,13 +1486,9 @@ namespace AstroMatchLite
                 AstroMatchLite.RelativeSpriteBatch.Draw(this.noMoreMoves, new Vector2((AstroMatchLite.GraphicsDevice.Viewport.Width - this.noMoreMoves.Width) / 2, (AstroMatchLite.GraphicsDevice.Viewport.Height - this.noMoreMoves.Height) / 2), Color.White);
             }
             AstroMatchLite.RelativeSpriteBatch.End();
-            AstroMatchLite.GraphicsDevice.RenderState.DepthBufferEnable = true;
-            AstroMatchLite.GraphicsDevice.RenderState.AlphaBlendEnable = true;
-            AstroMatchLite.GraphicsDevice.RenderState.AlphaTestEnable = true;
-            AstroMatchLite.GraphicsDevice.RenderState.SourceBlend = Blend.SourceAlpha;
-            AstroMatchLite.GraphicsDevice.RenderState.DestinationBlend = Blend.InverseSourceAlpha;
-            AstroMatchLite.GraphicsDevice.SamplerStates[0].AddressU = TextureAddressMode.Wrap;
-            AstroMatchLite.GraphicsDevice.SamplerStates[0].AddressV = TextureAddressMode.Wrap;
+            AstroMatchLite.GraphicsDevice.DepthStencilState = DepthStencilState.Default;
+            AstroMatchLite.GraphicsDevice.BlendState = BlendState.NonPremultiplied;
+            AstroMatchLite.GraphicsDevice.SamplerStates[0] = SamplerState.LinearWrap;
             base.Draw(gameTime);
         }
 
@@ -1511,7 +1499,6 @@ namespace AstroMatchLite
             {
                 foreach (BasicEffect effect in mesh.Effects)
                 {
-                    effect.Begin();
                     effect.World = this.boneTransforms[mesh.ParentBone.Index] * Matrix.CreateRotationY(this.rotazionePianeta) * Matrix.CreateTranslation(this.posizionePianeta);
                     effect.View = Matrix.CreateLookAt(this.cameraPosition, new Vector3(0f, 0f, 0f), Vector3.Up);
                     effect.Projection = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(45f), this.aspectRatio, 1f, 10000f);
@@ -1522,7 +1509,6 @@ namespace AstroMatchLite
                         effect.EmissiveColor = this.luceSolare;
                     }
                     effect.EnableDefaultLighting();
-                    effect.End();
                 }
                 mesh.Draw();
             }
@@ -1535,7 +1521,6 @@ namespace AstroMatchLite
             {
                 foreach (BasicEffect effect2 in mesh2.Effects)
                 {
-                    effect2.Begin();
                     if (this.livelloCorrente == 7)
                     {
                         effect2.World = this.boneTransforms2[mesh2.ParentBone.Index] * Matrix.CreateRotationX(0.17f) * Matrix.CreateTranslation(this.posizionePianeta);
@@ -1547,7 +1532,6 @@ namespace AstroMatchLite
                     effect2.View = Matrix.CreateLookAt(this.cameraPosition, new Vector3(0f, 0f, 0f), Vector3.Up);
                     effect2.Projection = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(45f), this.aspectRatio, 1f, 10000f);
                     effect2.EnableDefaultLighting();
-                    effect2.End();
                 }
                 mesh2.Draw();
             }

@@ -216,13 +216,13 @@ namespace AstroMatchLite
             rect.Y = (int)pos.Y - (textureCursorAnim.Height / 2) + 0;
             rect.Width = textureCursorAnim.Width;
             rect.Height = textureCursorAnim.Height;
-            AstroMatchLite.RelativeSpriteBatch.Draw(textureCursorAnim, rect, rotazione, Color.White, SpriteBlendMode.AlphaBlend);
+            AstroMatchLite.RelativeSpriteBatch.Draw(textureCursorAnim, rect, rotazione, Color.White, BlendState.NonPremultiplied);
 
             rect.X = (int)pos.X - (textureCursorBullet.Width / 2) + 0;
             rect.Y = (int)pos.Y - (textureCursorBullet.Height / 2) + 0;
             rect.Width = textureCursorBullet.Width;
             rect.Height = textureCursorBullet.Height;
-            AstroMatchLite.RelativeSpriteBatch.Draw(textureCursorBullet, rect, Color.White, SpriteBlendMode.AlphaBlend);
+            AstroMatchLite.RelativeSpriteBatch.Draw(textureCursorBullet, rect, Color.White, BlendState.NonPremultiplied);
 
             // The arrow sits 32 pixels to the right of the rotating ring and bullet, which share
             // the same centre.
@@ -230,7 +230,7 @@ namespace AstroMatchLite
             rect.Y = (int)pos.Y - (textureCursorArrow.Height / 2) + 0;
             rect.Width = textureCursorArrow.Width;
             rect.Height = textureCursorArrow.Height;
-            AstroMatchLite.RelativeSpriteBatch.Draw(textureCursorArrow, rect, Color.White, SpriteBlendMode.AlphaBlend);
+            AstroMatchLite.RelativeSpriteBatch.Draw(textureCursorArrow, rect, Color.White, BlendState.NonPremultiplied);
 
             AstroMatchLite.RelativeSpriteBatch.End();
         }

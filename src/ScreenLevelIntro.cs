@@ -233,14 +233,10 @@ namespace AstroMatchLite
             // SpriteBatch.End leaves its own render state. Depth testing, alpha blending, no
             // culling and wrapping samplers are restored here before the gem is drawn; without
             // this the 3D model would be drawn with the sprite settings.
-            AstroMatchLite.GraphicsDevice.RenderState.DepthBufferEnable = true;
-            AstroMatchLite.GraphicsDevice.RenderState.AlphaBlendEnable = true;
-            AstroMatchLite.GraphicsDevice.RenderState.AlphaTestEnable = true;
-            AstroMatchLite.GraphicsDevice.RenderState.SourceBlend = Blend.SourceAlpha;
-            AstroMatchLite.GraphicsDevice.RenderState.DestinationBlend = Blend.InverseSourceAlpha;
-            AstroMatchLite.GraphicsDevice.RenderState.CullMode = CullMode.None;
-            AstroMatchLite.GraphicsDevice.SamplerStates[0].AddressU = TextureAddressMode.Wrap;
-            AstroMatchLite.GraphicsDevice.SamplerStates[0].AddressV = TextureAddressMode.Wrap;
+            AstroMatchLite.GraphicsDevice.DepthStencilState = DepthStencilState.Default;
+            AstroMatchLite.GraphicsDevice.BlendState = BlendState.NonPremultiplied;
+            AstroMatchLite.GraphicsDevice.RasterizerState = RasterizerState.CullNone;
+            AstroMatchLite.GraphicsDevice.SamplerStates[0] = SamplerState.LinearWrap;
             // The gem is drawn after the sprite batch ends, so it appears on top of the 2D layer.
             this.diamante.Draw(gameTime);
             base.Draw(gameTime);

@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Storage;
 namespace AstroMatchLite
 {
     /// <summary>
@@ -367,7 +366,7 @@ namespace AstroMatchLite
             textureRect.Width = textureCursorAnim.Width;
             textureRect.Height = textureCursorAnim.Height;
             AstroMatchLite.RelativeSpriteBatch.Draw(
-                textureCursorAnim, textureRect, angle, Color.White, SpriteBlendMode.AlphaBlend);
+                textureCursorAnim, textureRect, angle, Color.White, BlendState.NonPremultiplied);
 
             //cursore bullet
             textureRect.X = (int)headPosition.X - textureCursorBullet.Width / 2;
@@ -375,7 +374,7 @@ namespace AstroMatchLite
             textureRect.Width = textureCursorBullet.Width;
             textureRect.Height = textureCursorBullet.Height;
             AstroMatchLite.RelativeSpriteBatch.Draw(
-                textureCursorBullet, textureRect, Color.White, SpriteBlendMode.AlphaBlend);
+                textureCursorBullet, textureRect, Color.White, BlendState.NonPremultiplied);
 
             //cursore freccia
             textureRect.X = (int)headPosition.X - textureCursorArrow.Width / 2 + 32;
@@ -383,7 +382,7 @@ namespace AstroMatchLite
             textureRect.Width = textureCursorArrow.Width;
             textureRect.Height = textureCursorArrow.Height;
             AstroMatchLite.RelativeSpriteBatch.Draw(
-                textureCursorArrow, textureRect, Color.White, SpriteBlendMode.AlphaBlend);
+                textureCursorArrow, textureRect, Color.White, BlendState.NonPremultiplied);
             AstroMatchLite.RelativeSpriteBatch.End();
         }
     }

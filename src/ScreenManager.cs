@@ -266,7 +266,7 @@ namespace AstroMatchLite
             AstroMatchLite.RelativeSpriteBatch.Begin();
 
             // Alpha is cast to a byte, so values outside 0-255 wrap around.
-            AstroMatchLite.RelativeSpriteBatch.Draw(blankTexture, new Rectangle(0, 0, viewport.Width, viewport.Height), new Color(0, 0, 0, (byte)alpha));
+            AstroMatchLite.RelativeSpriteBatch.Draw(blankTexture, new Rectangle(0, 0, viewport.Width, viewport.Height), new Color((byte)0, (byte)0, (byte)0, (byte)alpha));
 
             AstroMatchLite.RelativeSpriteBatch.End();
         }

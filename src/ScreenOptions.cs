@@ -42,20 +42,20 @@ namespace AstroMatchLite
         {
             base.LoadContent();
 
-            sfondo = Content.Load<Texture2D>("Textures/" + Parametri.SuffFullscreen + "Options" + Lingua);
+            sfondo = AstroMatchLite.Content.Load<Texture2D>("Textures/" + AstroMatchLite.p43 + "Options" + AstroMatchLite.Lingua);
 
-            textureCursorAnim = Content.Load<Texture2D>("Textures/cursor_anim");
-            textureCursorArrow = Content.Load<Texture2D>("Textures/cursor_arrow");
-            textureCursorBullet = Content.Load<Texture2D>("Textures/cursor_bullet");
+            textureCursorAnim = AstroMatchLite.Content.Load<Texture2D>("Textures/cursor_anim");
+            textureCursorArrow = AstroMatchLite.Content.Load<Texture2D>("Textures/cursor_arrow");
+            textureCursorBullet = AstroMatchLite.Content.Load<Texture2D>("Textures/cursor_bullet");
 
             // Working copies; B or Escape leaves without copying them back, but volume changes
             // already pushed to GameManager stay in effect.
-            Vibra = TheSettings.Vibrazione;
-            VolumeMusica = TheSettings.VolumeMusica;
-            VolumeEffetti = TheSettings.VolumeEffetti;
+            Vibra = AstroMatchLite.TheSettings.Vibrazione;
+            VolumeMusica = AstroMatchLite.TheSettings.VolumeMusica;
+            VolumeEffetti = AstroMatchLite.TheSettings.VolumeEffetti;
 
             // Set while this screen's content is loaded and cleared in UnloadContent.
-            OptionsOn = true;
+            AstroMatchLite.OptionsOn = true;
         }
 
         public override void UnloadContent()
@@ -66,7 +66,7 @@ namespace AstroMatchLite
             textureCursorArrow = null;
             textureCursorBullet = null;
 
-            OptionsOn = false;
+            AstroMatchLite.OptionsOn = false;
 
             base.UnloadContent();
         }
@@ -82,9 +82,9 @@ namespace AstroMatchLite
 
             if (InputManager.IsButtonPressedA(ControllingPlayer, out activePlayer) || InputManager.IsKeyPressed(ControllingPlayer, Keys.A, out activePlayer))
             {
-                TheSettings.Vibrazione = Vibra;
-                TheSettings.VolumeMusica = VolumeMusica;
-                TheSettings.VolumeEffetti = VolumeEffetti;
+                AstroMatchLite.TheSettings.Vibrazione = Vibra;
+                AstroMatchLite.TheSettings.VolumeMusica = VolumeMusica;
+                AstroMatchLite.TheSettings.VolumeEffetti = VolumeEffetti;
 
                 Settings.Save();
 
@@ -107,7 +107,7 @@ namespace AstroMatchLite
                         }
 
                         // Applied immediately so the new volume can be heard before it is saved.
-                        GameManager.VolumeMusica = VolumeMusica;
+                        AstroMatchLite.GameManager.VolumeMusica = VolumeMusica;
                         break;
 
                     case 1: //VOLUME EFFETTI
@@ -119,7 +119,7 @@ namespace AstroMatchLite
                             VolumeEffetti = 0;
                         }
 
-                        GameManager.VolumeEffetti = VolumeEffetti;
+                        AstroMatchLite.GameManager.VolumeEffetti = VolumeEffetti;
                         break;
 
                     case 2: //VIBRAZIONE
@@ -127,7 +127,7 @@ namespace AstroMatchLite
                         break;
                 }
 
-                GameManager.PlayEffect("menu_select");
+                AstroMatchLite.GameManager.PlayEffect("menu_select");
             }
 
             //menu navigation
@@ -136,12 +136,12 @@ namespace AstroMatchLite
                 // Wraps from the top row to the bottom row and the other way round, so menuItems
                 // must match the number of switch cases.
                 menuSelection = (menuSelection == 0) ? (menuItems - 1) : (menuSelection - 1);
-                GameManager.PlayEffect("menu_change");
+                AstroMatchLite.GameManager.PlayEffect("menu_change");
             }
             if (InputManager.IsButtonPressedDPadDown(ControllingPlayer, out activePlayer) || InputManager.IsButtonPressedLeftStickDown(ControllingPlayer, out activePlayer) || InputManager.IsKeyPressed(ControllingPlayer, Keys.Down, out activePlayer))
             {
                 menuSelection = (menuSelection + 1) % menuItems;
-                GameManager.PlayEffect("menu_change");
+                AstroMatchLite.GameManager.PlayEffect("menu_change");
             }
            
         }
@@ -161,13 +161,13 @@ namespace AstroMatchLite
         public override void Draw(GameTime gameTime)
         {
 
-            GraphicsDevice.Clear(Color.Black);
+            AstroMatchLite.GraphicsDevice.Clear(Color.Black);
 
-            RelativeSpriteBatch.Begin();
+            AstroMatchLite.RelativeSpriteBatch.Begin();
 
-            RelativeSpriteBatch.Draw(sfondo, Vector2.Zero, Color.White);
+            AstroMatchLite.RelativeSpriteBatch.Draw(sfondo, Vector2.Zero, Color.White);
 
-            RelativeSpriteBatch.End();
+            AstroMatchLite.RelativeSpriteBatch.End();
 
 
             switch (menuSelection)
@@ -175,22 +175,22 @@ namespace AstroMatchLite
                 case 0: //VOLUME MUSICA
                     // Cursor positions are in separate layout coordinates for widescreen and for
                     // 4:3 and must line up with the rows in the background image.
-                    DrawCursor(Is4_3 == false ? 150 : 105, Is4_3 == false ? 190 : 153);
+                    DrawCursor(AstroMatchLite.Is4_3 == false ? 150 : 105, AstroMatchLite.Is4_3 == false ? 190 : 153);
                     break;
                 case 1: //VOLUME EFFETTI
-                    DrawCursor(Is4_3 == false ? 150 : 105, Is4_3 == false ? 267 : 220);
+                    DrawCursor(AstroMatchLite.Is4_3 == false ? 150 : 105, AstroMatchLite.Is4_3 == false ? 267 : 220);
                     break;
                 case 2: //VIBRAZIONE
-                    DrawCursor(Is4_3 == false ? 150 : 105, Is4_3 == false ? 345 : 287);
+                    DrawCursor(AstroMatchLite.Is4_3 == false ? 150 : 105, AstroMatchLite.Is4_3 == false ? 345 : 287);
                     break;
             }
 
 
             Color highlight = Color.Yellow;
 
-            RelativeSpriteBatch.Begin();
+            AstroMatchLite.RelativeSpriteBatch.Begin();
 
-            if (Is4_3 == false)
+            if (AstroMatchLite.Is4_3 == false)
             {
                 FontManager.DisplayString(VolumeMusica.ToString(), new Vector2(720, 160), highlight, FontType.HoboStd36);
                 FontManager.DisplayString(VolumeEffetti.ToString(), new Vector2(720, 237), highlight, FontType.HoboStd36);
@@ -219,7 +219,7 @@ namespace AstroMatchLite
                 }
             }
 
-            RelativeSpriteBatch.End();
+            AstroMatchLite.RelativeSpriteBatch.End();
 
             base.Draw(gameTime);
         }
@@ -237,14 +237,14 @@ namespace AstroMatchLite
             coords.Width = textureCursorAnim.Width;
             coords.Height = textureCursorAnim.Height;
 
-            RelativeSpriteBatch.Draw(textureCursorAnim, coords, scale, Color.White, SpriteBlendMode.AlphaBlend);
+            AstroMatchLite.RelativeSpriteBatch.Draw(textureCursorAnim, coords, scale, Color.White, BlendState.NonPremultiplied);
 
             coords.X = x - textureCursorBullet.Width / 2;
             coords.Y = y - textureCursorBullet.Height / 2;
             coords.Width = textureCursorBullet.Width;
             coords.Height = textureCursorBullet.Height;
 
-            RelativeSpriteBatch.Draw(textureCursorBullet, coords, Color.White, SpriteBlendMode.AlphaBlend);
+            AstroMatchLite.RelativeSpriteBatch.Draw(textureCursorBullet, coords, Color.White, BlendState.NonPremultiplied);
 
             // The arrow is placed 32 pixels to the right of the cursor centre.
             coords.X = x - textureCursorArrow.Width / 2 + 32;
@@ -252,7 +252,7 @@ namespace AstroMatchLite
             coords.Width = textureCursorArrow.Width;
             coords.Height = textureCursorArrow.Height;
 
-            RelativeSpriteBatch.Draw(textureCursorArrow, coords, Color.White, SpriteBlendMode.AlphaBlend);
+            AstroMatchLite.RelativeSpriteBatch.Draw(textureCursorArrow, coords, Color.White, BlendState.NonPremultiplied);
         }
     }
 }

@@ -3,7 +3,6 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.GamerServices;
-using GameSuite.Effects;
 
 namespace AstroMatchLite {
     /// <summary>
@@ -45,7 +44,7 @@ namespace AstroMatchLite {
         public override void LoadContent() {
             base.LoadContent();
 
-            sfondo = Content.Load<Texture2D>("Textures/" + Parametri.SuffFullscreen + "HelpScreen");
+            sfondo = AstroMatchLite.Content.Load<Texture2D>("Textures/" + AstroMatchLite.p43 + "HelpScreen");
 
             bool illumina = false;
 
@@ -55,7 +54,7 @@ namespace AstroMatchLite {
 
             string nomeUtente;
             if (ControllingPlayer != null) {
-                nomeUtente = ActiveGamer.Gamertag;
+                nomeUtente = AstroMatchLite.ActiveGamer.Gamertag;
             }
             else {
                 nomeUtente = Strings.Anonimo;
@@ -63,7 +62,7 @@ namespace AstroMatchLite {
 
             // Only the first settings entry whose gamertag matches is read; with no match the
             // defaults (level 0, difficulty 1) light nothing beyond difficulty 1's empty row.
-            foreach (LivelloGamer livelloGamer in TheSettings.Utenti) {
+            foreach (LivelloGamer livelloGamer in AstroMatchLite.TheSettings.Utenti) {
                 if (livelloGamer.Gamertag == nomeUtente) {
                     livello = livelloGamer.LivelloMary;
                     difficolta = livelloGamer.DifficoltaMary;
@@ -157,7 +156,7 @@ namespace AstroMatchLite {
             livello = 0;
             difficolta = 1;
 
-            foreach (LivelloGamer livelloGamer in TheSettings.Utenti) {
+            foreach (LivelloGamer livelloGamer in AstroMatchLite.TheSettings.Utenti) {
                 if (livelloGamer.Gamertag == nomeUtente) {
                     livello = livelloGamer.LivelloTradizionale;
                     difficolta = livelloGamer.DifficoltaTradizionale;
@@ -224,13 +223,13 @@ namespace AstroMatchLite {
             // Half-transparent black for the drop shadow behind the title.
             ombra.A = 128;
 
-            int posScreen = TheGame.SafeLeft;
-            int wScreen = TheGame.SafeWidth;
+            int posScreen = AstroMatchLite.SafeLeft;
+            int wScreen = AstroMatchLite.SafeWidth;
             // Centres the title in the safe area by its measured width; the coloured text is
             // offset 2 pixels from the shadow.
             int pos = (int) FontManager.fonts[(int)FontType.AlternateGothicNo3_32].MeasureString(Strings.TitoloTrofei).X;
 
-            posOmbraTitolo = new Vector2(posScreen + (wScreen - pos) / 2, TheGame.SafeTop);
+            posOmbraTitolo = new Vector2(posScreen + (wScreen - pos) / 2, AstroMatchLite.SafeTop);
             posTitolo = new Vector2(posOmbraTitolo.X + 2, posOmbraTitolo.Y + 2);
 
             #endregion
@@ -245,7 +244,7 @@ namespace AstroMatchLite {
 
             // Going back pushes a new main menu on top rather than exiting this screen.
             if (InputManager.IsMenuGoBack(ControllingPlayer, out activePlayer)) {
-                TheScreenManager.AddScreen(new ScreenMainMenu(), ControllingPlayer);
+                AstroMatchLite.TheScreenManager.AddScreen(new ScreenMainMenu(), ControllingPlayer);
             }
         }
 
@@ -254,27 +253,23 @@ namespace AstroMatchLite {
         }
 
         public override void Draw(GameTime gameTime) {
-            GraphicsDevice.Clear(Color.Black);
+            AstroMatchLite.GraphicsDevice.Clear(Color.Black);
 
-            RelativeSpriteBatch.Begin();
+            AstroMatchLite.RelativeSpriteBatch.Begin();
 
-            RelativeSpriteBatch.Draw(sfondo, Vector2.Zero, Color.White);
+            AstroMatchLite.RelativeSpriteBatch.Draw(sfondo, Vector2.Zero, Color.White);
             FontManager.DisplayString(Strings.TitoloTrofei, posOmbraTitolo, ombra, FontType.AlternateGothicNo3_32);
             FontManager.DisplayString(Strings.TitoloTrofei, posTitolo, Color.CornflowerBlue, FontType.AlternateGothicNo3_32);
 
-            RelativeSpriteBatch.End();
+            AstroMatchLite.RelativeSpriteBatch.End();
 
             // The sprite batch leaves its own render states set, so depth, alpha blending and wrap
             // sampling must be restored after End and before the 3D gems are drawn.
-            GraphicsDevice.RenderState.DepthBufferEnable = true;
-            GraphicsDevice.RenderState.AlphaBlendEnable = true;
-            GraphicsDevice.RenderState.AlphaTestEnable = true;
-            GraphicsDevice.RenderState.SourceBlend = Blend.SourceAlpha;
-            GraphicsDevice.RenderState.DestinationBlend = Blend.InverseSourceAlpha;
-            GraphicsDevice.RenderState.CullMode = CullMode.None;
+            AstroMatchLite.GraphicsDevice.DepthStencilState = DepthStencilState.Default;
+            AstroMatchLite.GraphicsDevice.BlendState = BlendState.NonPremultiplied;
+            AstroMatchLite.GraphicsDevice.RasterizerState = RasterizerState.CullNone;
 
-            GraphicsDevice.SamplerStates[0].AddressU = TextureAddressMode.Wrap;
-            GraphicsDevice.SamplerStates[0].AddressV = TextureAddressMode.Wrap;
+            AstroMatchLite.GraphicsDevice.SamplerStates[0] = SamplerState.LinearWrap;
 
             foreach (Gemma gemma in gemme) {
                 gemma.Draw(gameTime);

@@ -204,16 +204,12 @@ namespace AstroMatchLite
 
             // The sprite batch changes render state, so depth and alpha blending are set again
             // before drawing the 3D gem.
-            AstroMatchLite.GraphicsDevice.RenderState.DepthBufferEnable = true;
-            AstroMatchLite.GraphicsDevice.RenderState.AlphaBlendEnable = true;
-            AstroMatchLite.GraphicsDevice.RenderState.AlphaTestEnable = true;
-            AstroMatchLite.GraphicsDevice.RenderState.SourceBlend = Blend.SourceAlpha;
-            AstroMatchLite.GraphicsDevice.RenderState.DestinationBlend = Blend.InverseSourceAlpha;
+            AstroMatchLite.GraphicsDevice.DepthStencilState = DepthStencilState.Default;
+            AstroMatchLite.GraphicsDevice.BlendState = BlendState.NonPremultiplied;
 
             // Culling is off, presumably so the inner faces of the gem are drawn too.
-            AstroMatchLite.GraphicsDevice.RenderState.CullMode = CullMode.None;
-            AstroMatchLite.GraphicsDevice.SamplerStates[0].AddressU = TextureAddressMode.Wrap;
-            AstroMatchLite.GraphicsDevice.SamplerStates[0].AddressV = TextureAddressMode.Wrap;
+            AstroMatchLite.GraphicsDevice.RasterizerState = RasterizerState.CullNone;
+            AstroMatchLite.GraphicsDevice.SamplerStates[0] = SamplerState.LinearWrap;
 
 
             gemma.Draw(gameTime);

@@ -88,25 +88,4 @@ namespace AstroMatchLite
         }
     }
 
-
-    public enum GameMode
-    {
-        SinglePlayerMarina,
-        SinglePlayerPluto,
-        SinglePlayerSeaSearchScore,
-        SinglePlayerSeaSearchGem,
-    }
-
-    /// <summary>
-    /// Values index the five-slot Bonus and BonusPunti arrays.
-    /// </summary>
-    public enum Bonus
-    {
-        Time=0,
-        StartTime=1,
-        Color=2,
-        Star=3,
-        All=4
-    }
-
  }
