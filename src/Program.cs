@@ -11,6 +11,7 @@ namespace AstroMatchLite
             // closes.
             using (AstroMatchLite game = new AstroMatchLite())
             {
+                VirtualGamePad.Attach(game);
                 game.Run();
             }
         }

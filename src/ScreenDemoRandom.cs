@@ -29,10 +29,11 @@ namespace AstroMatchLite
         {
             base.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
             elapsed += gameTime.ElapsedGameTime;
-            // The threshold is checked every frame and elapsed is never reset, so Load is called
-            // again on each later frame until this screen is removed.
-            if (elapsed.TotalSeconds >= 2)
+            // The fine flag makes the load happen once, since Update keeps running while the
+            // level loads.
+            if ((elapsed.TotalSeconds >= 2) && (!fine))
             {
+                fine = true;
                 // Next's upper bound is exclusive, so lvl is always between 1 and 10.
                 int lvl = AstroMatchLite.rnd.Next(1, 11);
                 LoadingScreen.Load(true, ControllingPlayer, new ScreenGameLevel(lvl, 3));
@@ -56,6 +57,7 @@ namespace AstroMatchLite
         #region Fields
 
         TimeSpan elapsed = TimeSpan.Zero;
+        bool fine;
         
         Texture2D textureBack;
 

@@ -245,6 +245,17 @@ namespace AstroMatchLite
 
         protected Thread selezionaERompi;
 
+        /// <summary>
+        /// Asks the two worker loops to end; FermaThread then waits for one of them.
+        /// </summary>
+        private volatile bool fermaThread;
+
+        private void FermaThread(Thread thread)
+        {
+            this.fermaThread = true;
+            thread.Join();
+        }
+
         protected volatile bool resetGameover;
 
         protected volatile bool pointerSelected;
@@ -419,7 +430,7 @@ namespace AstroMatchLite
             List<string> list = new List<string>();
             // Level layout: at least Height lines of at least Width characters. '*' marks a normal
             // cell and '-' a hidden one. Any other character leaves the default CellType.
-            this._Dove = Path.Combine(AstroMatchLite.Content.RootDirectory, "Levels") + "\\" + this.NomeSchemaLivello;
+            this._Dove = Path.Combine(AppContext.BaseDirectory, AstroMatchLite.Content.RootDirectory, "Levels", this.NomeSchemaLivello);
             using (StreamReader streamReader = new StreamReader(this._Dove))
             {
                 this._Line = streamReader.ReadLine();
@@ -451,21 +462,24 @@ namespace AstroMatchLite
                     }
                 }
             }
-            // Threads left from an earlier load are aborted before new ones start, so only one of
+            // Threads left from an earlier load are stopped before new ones start, so only one of
             // each loop ever runs on this board.
             if (this.controllaGameOver != null)
             {
-                this.controllaGameOver.Abort();
+                this.FermaThread(this.controllaGameOver);
                 this.controllaGameOver = null;
             }
             if (this.selezionaERompi != null)
             {
-                this.selezionaERompi.Abort();
+                this.FermaThread(this.selezionaERompi);
                 this.selezionaERompi = null;
             }
+            this.fermaThread = false;
             this.controllaGameOver = new Thread(this.ControlloGameOver);
+            this.controllaGameOver.IsBackground = true;
             this.controllaGameOver.Start();
             this.selezionaERompi = new Thread(this.SelezionaERompi);
+            this.selezionaERompi.IsBackground = true;
             this.selezionaERompi.Start();
             if (ControllingPlayer.HasValue)
             {
@@ -565,9 +579,9 @@ namespace AstroMatchLite
         public override void UnloadContent()
         {
             this.modello1 = null;
-            this.controllaGameOver.Abort();
+            this.FermaThread(this.controllaGameOver);
             this.controllaGameOver = null;
-            this.selezionaERompi.Abort();
+            this.FermaThread(this.selezionaERompi);
             this.selezionaERompi = null;
             this.layerPianeta = null;
             this.BackgroundTexture = null;
@@ -607,7 +621,7 @@ namespace AstroMatchLite
         /// </summary>
         private void SelezionaERompi()
         {
-            while (true)
+            while (!this.fermaThread)
             {
                 if (!this.gameOver && !this.fineTempo && this.gameState == GameState.Started && this.StatoAnimazione != Animation.Arrivo && !this.rimescoloInCorso)
                 {
@@ -710,9 +724,9 @@ namespace AstroMatchLite
                                                         }
                                                     }
                                                 }
-                                                AstroMatchLite.GameManager.PlayEffect("bomba");
-                                                this.tempoUltimaMossa = TimeSpan.Zero;
                                             }
+                                            AstroMatchLite.GameManager.PlayEffect("bomba");
+                                            this.tempoUltimaMossa = TimeSpan.Zero;
                                             break;
                                         }
                                     case Bonus.Colonna:
@@ -914,32 +928,32 @@ namespace AstroMatchLite
         {
             AstroMatchLite.Punteggio += PuntiSchermo;
             AstroMatchLite.Bonus[1] += this.bonus89[1].Quantity;
-            AstroMatchLite.BonusPunti[1] += this.bonus89[1].PointsCounter;
+            AstroMatchLite.BonusPunti[1] = this.bonus89[1].PointsCounter;
             // Saved bonus counts are capped at 999.
             if (AstroMatchLite.Bonus[1] > 999)
             {
                 AstroMatchLite.Bonus[1] = 999;
             }
             AstroMatchLite.Bonus[2] += this.bonus89[2].Quantity;
-            AstroMatchLite.BonusPunti[2] += this.bonus89[2].PointsCounter;
+            AstroMatchLite.BonusPunti[2] = this.bonus89[2].PointsCounter;
             if (AstroMatchLite.Bonus[2] > 999)
             {
                 AstroMatchLite.Bonus[2] = 999;
             }
             AstroMatchLite.Bonus[0] += this.bonus89[0].Quantity;
-            AstroMatchLite.BonusPunti[0] += this.bonus89[0].PointsCounter;
+            AstroMatchLite.BonusPunti[0] = this.bonus89[0].PointsCounter;
             if (AstroMatchLite.Bonus[0] > 999)
             {
                 AstroMatchLite.Bonus[0] = 999;
             }
             AstroMatchLite.Bonus[3] += this.bonus89[3].Quantity;
-            AstroMatchLite.BonusPunti[3] += this.bonus89[3].PointsCounter;
+            AstroMatchLite.BonusPunti[3] = this.bonus89[3].PointsCounter;
             if (AstroMatchLite.Bonus[3] > 999)
             {
                 AstroMatchLite.Bonus[3] = 999;
             }
             AstroMatchLite.Bonus[4] += this.bonus89[4].Quantity;
-            AstroMatchLite.BonusPunti[4] += this.bonus89[4].PointsCounter;
+            AstroMatchLite.BonusPunti[4] = this.bonus89[4].PointsCounter;
             if (AstroMatchLite.Bonus[4] > 999)
             {
                 AstroMatchLite.Bonus[4] = 999;
@@ -1391,7 +1405,7 @@ namespace AstroMatchLite
                 if (this.pezzi[x, y] != null && this.pezzi[x, y].Animation != Animation.Muove && this.pezzi[x, y].StatoPezzo != Pezzo.Stato.Muove)
                 {
                     int oppX = x + this.Width / 2;
-                    int oppY = x + this.Height / 2;
+                    int oppY = y + this.Height / 2;
                     if (this.pezzi[oppX, oppY] != null && this.pezzi[oppX, oppY].Animation != Animation.Muove && this.pezzi[oppX, oppY].StatoPezzo != Pezzo.Stato.Muove)
                     {
                         this.scambia(x, y, oppX, oppY);
@@ -1424,7 +1438,7 @@ namespace AstroMatchLite
                 if (this.pezzi[x, y] != null && this.pezzi[x, y].Animation != Animation.Muove && this.pezzi[x, y].StatoPezzo != Pezzo.Stato.Muove)
                 {
                     int oppX = x + this.Width / 2;
-                    int oppY = x + this.Height / 2;
+                    int oppY = y + this.Height / 2;
                     if (this.pezzi[oppX, oppY] != null && this.pezzi[oppX, oppY].Animation != Animation.Muove && this.pezzi[oppX, oppY].StatoPezzo != Pezzo.Stato.Muove)
                     {
                         this.scambia(x, y, oppX, oppY);
@@ -1665,7 +1679,7 @@ namespace AstroMatchLite
             // result persists between passes until resetGameover clears it.
             this._XPezzi = new Color[this.Width, this.Height];
             bool finePartita = false;
-            while (true)
+            while (!this.fermaThread)
             {
                 // resetGameover is a one-shot request from the UI thread, from NewGame, shuffle or
                 // retry. It clears every end-of-game flag before the next check.
@@ -1983,7 +1997,7 @@ namespace AstroMatchLite
             this.aspettaRottura = true;
             // Polls every 30 ms until no piece is breaking, falling, moving or shuffling, so the
             // gravity pass never moves a piece that is still animating.
-            while (this.aspettaRottura)
+            while (this.aspettaRottura && !this.fermaThread)
             {
                 this.aspettaRottura = false;
                 Pezzo[,] array = this.pezzi;
@@ -2604,7 +2618,7 @@ namespace AstroMatchLite
                         {
                             ripeti = true;
                         }
-                        if (j - 1 > 0 && this.pezzi[i, j - 1] != null && this.pezzi[i, j].Color == this.pezzi[i, j - 1].Color)
+                        if (j - 1 >= 0 && this.pezzi[i, j - 1] != null && this.pezzi[i, j].Color == this.pezzi[i, j - 1].Color)
                         {
                             ripeti = true;
                         }
@@ -2612,7 +2626,7 @@ namespace AstroMatchLite
                         {
                             ripeti = true;
                         }
-                        if (i - 1 > 0 && this.pezzi[i - 1, j] != null && this.pezzi[i, j].Color == this.pezzi[i - 1, j].Color)
+                        if (i - 1 >= 0 && this.pezzi[i - 1, j] != null && this.pezzi[i, j].Color == this.pezzi[i - 1, j].Color)
                         {
                             ripeti = true;
                         }
@@ -2780,7 +2794,7 @@ namespace AstroMatchLite
             }
             this.rompoPezzi = true;
             this.aspettaPerRottura = true;
-            while (this.aspettaPerRottura)
+            while (this.aspettaPerRottura && !this.fermaThread)
             {
                 this.aspettaPerRottura = false;
                 Pezzo[,] array = this.pezzi;

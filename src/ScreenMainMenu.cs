@@ -261,7 +261,7 @@ namespace AstroMatchLite
                     LoadingScreen.Load(false, ControllingPlayer, new ScreenGrazie());
                 }
 
-                menuTime += (float)gameTime.TotalGameTime.TotalSeconds;
+                menuTime += (float)gameTime.ElapsedGameTime.TotalSeconds;
             }
         }
 

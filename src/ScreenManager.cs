@@ -78,8 +78,10 @@ namespace AstroMatchLite
             currentGamePadState[1] = GamePad.GetState(PlayerIndex.Two);
             currentMouseState = Mouse.GetState();
 
-            // Called on every update, ahead of the input bookkeeping.
-            astroMatchLite.ToggleFullScreen();
+            // Alt+Enter toggles full screen, once per press of Enter.
+            if ((currentKeyboardState[0].IsKeyDown(Keys.LeftAlt) || currentKeyboardState[0].IsKeyDown(Keys.RightAlt))
+                && currentKeyboardState[0].IsKeyDown(Keys.Enter) && lastKeyboardState[0].IsKeyUp(Keys.Enter))
+                astroMatchLite.ToggleFullScreen();
 
             // The mouse is shown only when it moves on both axes at once. Nothing here hides it
             // again.

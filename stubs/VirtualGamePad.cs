@@ -21,8 +21,9 @@ namespace AstroMatchLite
 {
     public class VirtualGamePad : GameComponent
     {
-        // The library MonoGame DesktopGL loads on Linux; the name resolves to the copy already
-        // loaded next to the game, so the pad lives in the same SDL instance MonoGame polls.
+        // The name MonoGame DesktopGL loads on Linux. It resolves to the copy MonoGame already
+        // loaded (the one next to the game on x64, the system one where that does not fit), so
+        // the pad lives in the same SDL instance MonoGame polls.
         private const string Sdl = "libSDL2-2.0.so.0";
 
         // SDL_JOYSTICK_TYPE_GAMECONTROLLER: SDL maps such a virtual joystick as a game controller
