@@ -41,6 +41,8 @@ public static class Lavoro
         psi.ArgumentList.Add(job.Method.DeclaringType.FullName);
         psi.ArgumentList.Add(job.Method.Name);
         psi.Environment["XDG_DATA_HOME"] = salvataggi ?? NuoviSalvataggi();
+        // Started from another folder than its own, the game must still find its files.
+        psi.WorkingDirectory = Path.GetTempPath();
         psi.RedirectStandardOutput = true;
         psi.RedirectStandardError = true;
         using (Process p = Process.Start(psi))
