@@ -149,8 +149,8 @@ namespace AstroMatchLite
 
         private static InputManager inputManager;
         static SignedInGamer activeGamer;
-        int lastVM = 0;
-        int lastVE = 0;
+        int lastVM = -1;
+        int lastVE = -1;
 
 
         public AstroMatchLite()
@@ -329,8 +329,8 @@ namespace AstroMatchLite
                 {
                     if ((TheSettings != null))
                     {
-                        // lastVE and lastVM start at 0, so the first pass with loaded settings
-                        // applies any nonzero volume.
+                        // lastVE and lastVM start at -1, so the first pass with loaded settings
+                        // applies any volume, 0 too.
                         if (TheSettings.VolumeEffetti != lastVE)
                         {
                             GameManager.VolumeEffetti = TheSettings.VolumeEffetti;
