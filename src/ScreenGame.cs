@@ -571,6 +571,9 @@ namespace AstroMatchLite
                         AstroMatchLite.Bonus[l] = AstroMatchLite.TheSettings.Utenti[this.indiceUtenteCorrente].BonusTradizionale[l];
                         AstroMatchLite.BonusPunti[l] = AstroMatchLite.TheSettings.Utenti[this.indiceUtenteCorrente].BonusTradizionalePunti[l];
                     }
+                    // The bonus icons were built before the record was read: they count on from
+                    // the saved points.
+                    this.bonus89[l].PointsCounter = AstroMatchLite.BonusPunti[l];
                 }
                 AstroMatchLite.Punteggio = AstroMatchLite.TheSettings.Utenti[this.indiceUtenteCorrente].Punteggio;
             }
@@ -2963,6 +2966,11 @@ namespace AstroMatchLite
                         }
                     }
                 }
+                else
+                {
+                    // A pair is no run: its cells must not make a cross.
+                    this.selX.RemoveRange(this.selX.Count - this.alX.Count, this.alX.Count);
+                }
                 this.alX.Clear();
                 for (int l = y + 1; l < this.Height; l++)
                 {
@@ -2998,6 +3006,10 @@ namespace AstroMatchLite
                             this.totaleSelezionati++;
                         }
                     }
+                }
+                else
+                {
+                    this.selY.RemoveRange(this.selY.Count - this.alX.Count, this.alX.Count);
                 }
                 this.alX.Clear();
             }

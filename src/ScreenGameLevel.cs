@@ -300,14 +300,15 @@ namespace AstroMatchLite
 
         public override void UnloadContent()
         {
-            // Clears the references before base.UnloadContent. UnloadContent must not run twice,
-            // because the second run would read Fondo.Length on null.
+            // base.UnloadContent stops the level's threads first, since breaking a tile still reads
+            // Fondo. UnloadContent must not run twice, because the second run would read
+            // Fondo.Length on null.
+            base.UnloadContent();
             for (int i = 0; i < Fondo.Length; i++)
             {
                 Fondo[i] = null;
             }
             Fondo = null;
-            base.UnloadContent();
         }
     }
 }
