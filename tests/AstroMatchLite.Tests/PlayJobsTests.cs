@@ -68,7 +68,7 @@ public class PlayJobsTests
     /// <summary>
     /// Moves the board cursor to the cell with the arrow keys, one step at a time.
     /// </summary>
-    static void Vai(Partita g, ScreenGame livello, int x, int y)
+    internal static void Vai(Partita g, ScreenGame livello, int x, int y)
     {
         for (int i = 0; i < 60 && Cursore(livello) != (x, y); i++)
         {
