@@ -176,14 +176,11 @@ namespace Microsoft.Xna.Framework.GamerServices
 
         public AvatarAnimation(AvatarGenderNeutralAnimationPreset preset)
         {
-            Preset = preset;
             Matrix[] bones = new Matrix[BoneCount];
             for (int i = 0; i < BoneCount; i++)
                 bones[i] = Matrix.Identity;
             BoneTransforms = new ReadOnlyCollection<Matrix>(bones);
         }
-
-        public AvatarGenderNeutralAnimationPreset Preset { get; private set; }
 
         public TimeSpan Length
         {
