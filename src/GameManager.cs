@@ -166,34 +166,34 @@ namespace AstroMatchLite
         public void Update(GameTime gameTime)
         {
 
-            if (!Guide.IsVisible && (AstroMatchLite.TheSettings != null))
+            if (AstroMatchLite.TheSettings != null)
             {
 
-                if (AstroMatchLite.TheSettings.Vibrazione)
+                // With the guide up or vibration off, every pad is written at zero and the timers
+                // wait, so no motor is left running.
+                bool vibra = !Guide.IsVisible && AstroMatchLite.TheSettings.Vibrazione;
+                for (int i = 0; i < 4; ++i)
                 {
-                    for (int i = 0; i < 4; ++i)
+                    float left = 0, right = 0;
+
+                    if (vibra && vibrationTime[i] > 0)
                     {
-                        float left = 0, right = 0;
-
-                        if (vibrationTime[i] > 0)
-                        {
-                            // Strength fades over the last 0.2 s: at 0.1 s left the motor runs at
-                            // 0.25, and from 0.2 s up it holds at 0.5.
-                            left = 0.5f * Math.Min(1, vibrationTime[i] / 0.2f);
-                            // The timer is clamped at zero so the next frame sends zero and stops
-                            // the motor.
-                            vibrationTime[i] = Math.Max(0, vibrationTime[i] - (float)gameTime.ElapsedGameTime.TotalSeconds);
-                        }
-                        else if (vibrationTime[i] < 0)
-                        {
-                            right = 0.5f * Math.Min(1, -vibrationTime[i] / 0.2f);
-                            vibrationTime[i] = Math.Min(0, vibrationTime[i] + (float)gameTime.ElapsedGameTime.TotalSeconds);
-                        }
-
-                        // Every pad is written each frame, which also clears the ones whose timer
-                        // reached zero.
-                        GamePad.SetVibration((PlayerIndex)i, left, right);
+                        // Strength fades over the last 0.2 s: at 0.1 s left the motor runs at
+                        // 0.25, and from 0.2 s up it holds at 0.5.
+                        left = 0.5f * Math.Min(1, vibrationTime[i] / 0.2f);
+                        // The timer is clamped at zero so the next frame sends zero and stops
+                        // the motor.
+                        vibrationTime[i] = Math.Max(0, vibrationTime[i] - (float)gameTime.ElapsedGameTime.TotalSeconds);
                     }
+                    else if (vibra && vibrationTime[i] < 0)
+                    {
+                        right = 0.5f * Math.Min(1, -vibrationTime[i] / 0.2f);
+                        vibrationTime[i] = Math.Min(0, vibrationTime[i] + (float)gameTime.ElapsedGameTime.TotalSeconds);
+                    }
+
+                    // Every pad is written each frame, which also clears the ones whose timer
+                    // reached zero.
+                    GamePad.SetVibration((PlayerIndex)i, left, right);
                 }
             }
         }

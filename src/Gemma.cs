@@ -86,13 +86,13 @@ namespace AstroMatchLite
 
 
         /// <summary>
-        /// After this call Mesh is null and effect is disposed, so Draw must not run until
-        /// LoadContent is called again.
+        /// After this call Mesh and effect are null, so Draw must not run until LoadContent is
+        /// called again. The effect stays with the shared content manager, which other gems use.
         /// </summary>
         public void UnloadContent()
         {
             Mesh = null;
-            effect.Dispose();
+            effect = null;
         }
 
         public void Draw(GameTime gameTime)

@@ -255,11 +255,12 @@ namespace AstroMatchLite
 
         /// <summary>
         /// Holds for a single frame only: the frame after the unplug. From the next update onward,
-        /// the last state also shows the pad as disconnected.
+        /// the last state also shows the pad as disconnected. Only the type is checked, as the
+        /// unplugged pad is no longer connected.
         /// </summary>
         public static bool HasPadBeenDisconnected(PlayerIndex index)
         {
-            return IsAcceptablePad(index) && !IsPadConnected(index) && WasPadConnected(index);
+            return IsAcceptablePad(ref inputManager.gamePadCapabilities[(int)index]) && !IsPadConnected(index) && WasPadConnected(index);
         }
 
         /// <summary>
@@ -403,16 +404,16 @@ namespace AstroMatchLite
 
         public static bool IsKeyPressed(Keys key)
         {
-            return IsKeyDown(key) && WasKeyUp(key);
+            return IsKeyDown(key) && !WasKeyDown(key);
         }
 
         /// <summary>
-        /// Both calls write ActivePlayer. When the first call is true, the second call's value is
-        /// the one that is kept.
+        /// The key must have been up last frame on the keyboard of the player who has it down now,
+        /// the one IsKeyDown names in ActivePlayer.
         /// </summary>
         public static bool IsKeyPressed(PlayerIndex? index, Keys key, out PlayerIndex ActivePlayer)
         {
-            return IsKeyDown(index, key, out ActivePlayer) && WasKeyUp(index, key, out ActivePlayer);
+            return IsKeyDown(index, key, out ActivePlayer) && WasKeyUp(ActivePlayer, key, out ActivePlayer);
         }
 
         /// <summary>

@@ -757,7 +757,7 @@ namespace AstroMatchLite
                 }
                 else
                 {
-                    if (animation == Animation.None || clear)
+                    if (animation == Animation.None || animation == Animation.Flash || clear)
                     {
                         if (animation != Animation.Gone && animation != Animation.Breaking && animation != Animation.Muove && animation != Animation.Cade)
                         {

@@ -82,8 +82,8 @@ namespace AstroMatchLite
         #endregion //Overload
         internal void Draw(Texture2D texture, Rectangle rect, float rotation, Color color, BlendState blend)
         {
-            // Moves the rectangle to its centre, because the origin below is the centre and
-            // rotation must spin the sprite in place.
+            // Moves the rectangle to its centre, because the origin below is the texture's centre
+            // (in texels) and rotation must spin the sprite in place.
             rect.X = rect.X + (rect.Width / 2);
             rect.Y = rect.Y + (rect.Height / 2);
             // Begin cannot nest, so an open batch is ended first and then reopened with plain
@@ -91,7 +91,7 @@ namespace AstroMatchLite
             if (active)
                 base.End();
             base.Begin(SpriteSortMode.Deferred, blend);
-            base.Draw(texture, rect, null, color, rotation, new Vector2(rect.Width / 2, rect.Height / 2), SpriteEffects.None, 0);
+            base.Draw(texture, rect, null, color, rotation, new Vector2(texture.Width / 2, texture.Height / 2), SpriteEffects.None, 0);
             base.End();
             if (active)
                 base.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);

@@ -29,6 +29,12 @@ namespace AstroMatchLite
             dummyTexture.SetData(new Color[] {Color.White});
         }
 
+        protected override void UnloadContent()
+        {
+            spriteBatch.Dispose();
+            dummyTexture.Dispose();
+        }
+
         public override void Draw(GameTime gameTime)
         {
             Viewport viewport = GraphicsDevice.Viewport;

@@ -500,10 +500,10 @@ namespace AstroMatchLite
                     this.sensitivita = 110;
                     break;
                 case ControllerSensitivity.Low:
-                    this.sensitivita = 150;
+                    this.sensitivita = 190;
                     break;
                 case ControllerSensitivity.Medium:
-                    this.sensitivita = 190;
+                    this.sensitivita = 150;
                     break;
             }
         }
@@ -582,6 +582,7 @@ namespace AstroMatchLite
         public override void UnloadContent()
         {
             this.modello1 = null;
+            SignedInGamer.SignedOut -= SignedInGamer_SignedOut;
             this.FermaThread(this.controllaGameOver);
             this.controllaGameOver = null;
             this.FermaThread(this.selezionaERompi);
@@ -629,7 +630,7 @@ namespace AstroMatchLite
                 if (!this.gameOver && !this.fineTempo && this.gameState == GameState.Started && this.StatoAnimazione != Animation.Arrivo && !this.rimescoloInCorso)
                 {
                     bool inAnimazione = true;
-                    while (inAnimazione)
+                    while (inAnimazione && !this.fermaThread)
                     {
                         inAnimazione = false;
                         Pezzo[,] array = this.pezzi;
@@ -640,7 +641,7 @@ namespace AstroMatchLite
                             for (int j = array.GetLowerBound(1); j <= upperBound2; j++)
                             {
                                 Pezzo pezzo = array[i, j];
-                                if (pezzo != null && pezzo.Animation == Animation.Arrivo && pezzo.Animation == Animation.Cade && pezzo.Animation == Animation.Muove && pezzo.Animation == Animation.Gone && pezzo.Animation == Animation.Mischia && pezzo.Animation == Animation.Breaking)
+                                if (pezzo != null && (pezzo.Animation == Animation.Arrivo || pezzo.Animation == Animation.Cade || pezzo.Animation == Animation.Muove || pezzo.Animation == Animation.Gone || pezzo.Animation == Animation.Mischia || pezzo.Animation == Animation.Breaking))
                                 {
                                     inAnimazione = true;
                                 }

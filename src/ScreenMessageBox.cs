@@ -184,12 +184,11 @@ namespace AstroMatchLite
             posizioneTitolo = new Vector2((AstroMatchLite.GraphicsDevice.Viewport.Width - FontManager.fonts[(int)FontType.HoboStd36].MeasureString(titolo).X) / 2,
                                           AstroMatchLite.SafeTop + 5);
 
-            // The body fills the space from below the title down to the button row. Its height
-            // subtracts an AlternateGothicNo3 line, not the HoboStd36 line used for the top, so
-            // the two offsets can differ.
+            // The body fills the space from below the title down to the button row: its height
+            // subtracts the same HoboStd36 line that the top adds.
             rettangoloTesto = new Rectangle(
                 AstroMatchLite.SafeLeft + 5, ((int)posizioneTitolo.Y) + FontManager.fonts[(int)FontType.HoboStd36].LineSpacing,
-                AstroMatchLite.SafeWidth - 10, ((int)posizioneBtnA.Y) - ((int)posizioneTitolo.Y + FontManager.fonts[(int)FontType.AlternateGothicNo3].LineSpacing));
+                AstroMatchLite.SafeWidth - 10, ((int)posizioneBtnA.Y) - ((int)posizioneTitolo.Y + FontManager.fonts[(int)FontType.HoboStd36].LineSpacing));
 
             testo = new TextBox(rettangoloTesto, FontManager.fonts[(int)tipoFont], testoBase, coloreTesto, ControllingPlayer);
             

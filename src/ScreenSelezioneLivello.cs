@@ -317,7 +317,7 @@ namespace AstroMatchLite
             riga = null;
             lockedTextures = null;
             unlockedTextures = null;
-            
+            SignedInGamer.SignedOut -= SignedInGamer_SignedOut;
             base.UnloadContent();
         }
 

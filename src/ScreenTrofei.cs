@@ -242,9 +242,10 @@ namespace AstroMatchLite {
         public override void ProcessInput(GameTime gameTime) {
             base.ProcessInput(gameTime);
 
-            // Going back pushes a new main menu on top rather than exiting this screen.
+            // Going back opens a new main menu and closes this screen.
             if (InputManager.IsMenuGoBack(ControllingPlayer, out activePlayer)) {
                 AstroMatchLite.TheScreenManager.AddScreen(new ScreenMainMenu(), ControllingPlayer);
+                ExitScreen();
             }
         }
 

@@ -32,10 +32,10 @@ namespace AstroMatchLite
         {
             generatoreIniziale = new System.Random();
             int[] idxs = new int[5];
-            // Next(Length - 1) excludes the last element, so its value is never picked; indexes
-            // may repeat, so one prime can count more than once.
+            // Any element can be picked; indexes may repeat, so one prime can count more than
+            // once.
             for (int ii = 0; ii < 5; ++ii)
-                idxs[ii] = generatoreIniziale.Next(primi.Length-1);
+                idxs[ii] = generatoreIniziale.Next(primi.Length);
             // Example: indexes 0,1,2,3,4 give 5+7+11+23+47 = 93 as the seed.
             int semenza = primi[idxs[0]] + primi[idxs[1]] + primi[idxs[2]] + primi[idxs[3]] + primi[idxs[4]];
             generatoreVero = new System.Random(semenza);

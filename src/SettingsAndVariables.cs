@@ -47,8 +47,8 @@ namespace AstroMatchLite
         {
             if ((saveDevice != null) && (AstroMatchLite.ActiveGamer != null))
             {
-                // When the file can't be loaded, defaults are created and written at once.
-                if (!saveDevice.Load("settings.xml", LoadSettings))
+                // When the file can't be loaded or read, defaults are created and written at once.
+                if (!saveDevice.Load("settings.xml", LoadSettings) || settings == null)
                 {
                     settings = new Settings();
                     Settings.Save();                    
@@ -57,8 +57,8 @@ namespace AstroMatchLite
         }
 
         /// <summary>
-        /// A deserialize failure is swallowed and leaves the previous instance in place, which may
-        /// still be null.
+        /// A deserialize failure is swallowed and leaves the previous instance in place; Load makes
+        /// defaults when there is none.
         /// </summary>
         private static void LoadSettings(StreamReader reader)
         {

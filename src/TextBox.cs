@@ -93,14 +93,19 @@ namespace AstroMatchLite
                 }
 
                 // Measure the string of the current line and the current character
-                if (mFont.MeasureString(currentLine + currentWord + c).Length() > mDisplayArea.Width)
+                if (mFont.MeasureString(currentLine + currentWord + c).X > mDisplayArea.Width)
                 {
+                    // A word wider than the area alone is broken where it overflows.
+                    if (currentLine == string.Empty)
+                    {
+                        currentLine = currentWord;
+                        currentWord = string.Empty;
+                    }
                     //Process current Text line.
                     mTextLines.Add(new TextLine(new Vector2(mDisplayArea.X, displayY), currentLine));
 
                     displayY += mFont.LineSpacing;
-                    // The unfinished word stays pending and starts the new line; a single word
-                    // wider than the area yields an empty line before it.
+                    // The unfinished word stays pending and starts the new line.
                     currentLine = string.Empty;
                 }
                 //Add character to current word.
@@ -159,7 +164,7 @@ namespace AstroMatchLite
                         if (//if the last line is still on the screen
                             mTextLines[mTextLines.Count - 1].Position.Y >= mDisplayArea.Top &&
                             // and not at the bottom
-                            mTextLines[mTextLines.Count - 1].Position.Y >= mDisplayArea.Bottom - mFont.LineSpacing)
+                            mTextLines[mTextLines.Count - 1].Position.Y > mDisplayArea.Bottom - mFont.LineSpacing)
                             // scroll up 1 line
                             ScrollUp();
                     }

@@ -148,6 +148,8 @@ public class MenuJobsTests
             }
             g.Press(Keys.B);
             g.WaitFor<ScreenMainMenu>();
+            g.Seconds(1);
+            Assert.DoesNotContain(g.Screens, s => s is ScreenTrofei);
         }
     }
 
