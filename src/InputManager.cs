@@ -102,15 +102,6 @@ namespace AstroMatchLite
                     (inputManager.lastKeyboardState[(int)PlayerIndex.Four].IsKeyDown(key)));
         }
 
-        private static bool WasKeyUp(Keys key)
-        {
-            return ((inputManager.lastKeyboardState[(int)PlayerIndex.One].IsKeyUp(key)) ||
-                    (inputManager.lastKeyboardState[(int)PlayerIndex.Two].IsKeyUp(key)) ||
-                    (inputManager.lastKeyboardState[(int)PlayerIndex.Three].IsKeyUp(key)) ||
-                    (inputManager.lastKeyboardState[(int)PlayerIndex.Four].IsKeyUp(key)));
-
-        }
-
         /// <summary>
         /// A null index checks all four keyboards and is true if any of them had the key down last
         /// frame.
